@@ -98,16 +98,16 @@ public static class Game
 
     static void Frames(int count, Dictionary<(object, string), string> before)
     {
-        var scene = Engine.LoadedScene;
+        int loads = Engine.Loads;
         bool loaded = false;
         // A frame that loads a scene is followed by one more, so that the new scene starts.
         for (int i = 0; (i < count || loaded) && !Application.quitting; i++)
         {
             Engine.Frame(FrameLength);
-            loaded = Engine.LoadedScene != scene;
+            loaded = Engine.Loads != loads;
             if (!loaded) continue;
-            scene = Engine.LoadedScene;
-            Console.WriteLine("scene " + scene);
+            loads = Engine.Loads;
+            Console.WriteLine("scene " + Engine.LoadedScene);
             before = Snapshot();
         }
         var after = Snapshot();

@@ -3,7 +3,8 @@ using UnityEngine.Events;
 
 /// <summary>
 /// Stand-in for an ad network, of which the project has none: a shown ad is a log line and counts
-/// as watched. Once No Ads is bought, no interstitial is available; rewarded videos still are.
+/// as watched. No ad loads offline. Once No Ads is bought, no interstitial is available; rewarded
+/// videos still are.
 /// </summary>
 public class AdsManager : Singleton<AdsManager>
 {
@@ -11,6 +12,10 @@ public class AdsManager : Singleton<AdsManager>
 
     public bool IsAdAvailable(AdType type)
     {
+        if (Application.internetReachability == NetworkReachability.NotReachable)
+        {
+            return false;
+        }
         return type == AdType.REWARDED_VIDEO || !DataCentre.NoAds;
     }
 

@@ -274,13 +274,12 @@ public class BikeSelectionMenu : MonoBehaviour
         next.SetActive(true);
 
 
-        // Arrow visibility uses fixed ids here, apart from the bounds that btnNext and btnPre
-        // check.
+        // The arrows hide at the first and the last bike, the bounds that btnNext and btnPre check.
         if (id == 0)
         {
             prev.SetActive(false);
         }
-        else if (id == 2)
+        else if (id == Bike.Length - 1)
         {
             next.SetActive(false);
         }

@@ -188,6 +188,10 @@ public class MainMenuController : MonoBehaviour
                 StartCoroutine(ShowInternetError());
             }
         }
+        else
+        {
+            Singleton<StoreManager>.Instance.RestorePurchases();
+        }
     }
 
     public void btnDailyRewards()

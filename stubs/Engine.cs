@@ -215,6 +215,8 @@ namespace UnityEngine
 
         public static string LoadedScene { get; private set; }
         public static int LoadedIndex { get; private set; }
+        /// <summary>Host: how many scene loads there have been.</summary>
+        public static int Loads { get; private set; }
 
         /// <summary>Host: the objects of the loaded scene, hidden ones too.</summary>
         public static IEnumerable<GameObject> Loaded => all.Where(g => !g.destroyed).ToArray();
@@ -228,7 +230,8 @@ namespace UnityEngine
         /// <summary>Host: destroys every object, kept ones too, and starts time again.</summary>
         public static void Reset()
         {
-            foreach (var g in Loaded) Destroy(g);
+            // Scripts that are switched off may start tweens, and with them a new ticker object.
+            while (Loaded.Any()) foreach (var g in Loaded) Destroy(g);
             all.Clear();
             pendingScene = null;
             Time.timeScale = 1;
@@ -283,6 +286,7 @@ namespace UnityEngine
             var (index, build) = scenes[pendingScene];
             LoadedScene = pendingScene;
             LoadedIndex = index;
+            Loads++;
             pendingScene = null;
             foreach (var g in Loaded.Where(g => !g.keep)) Destroy(g);
             all.RemoveAll(g => g.destroyed);

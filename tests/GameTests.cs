@@ -31,6 +31,8 @@ public class GameTests
         Assert.True(ads.IsAdAvailable(AdsManager.AdType.REWARDED_VIDEO));
         Play.Menu("");
         Assert.True(Singleton<AdsManager>.Instance.IsAdAvailable(AdsManager.AdType.INTERSTATIAL));
+        Play.Type(null, "offline");
+        Assert.False(Singleton<AdsManager>.Instance.IsAdAvailable(AdsManager.AdType.REWARDED_VIDEO));
     }
 
     [Fact]
