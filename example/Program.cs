@@ -112,7 +112,9 @@ public static class Game
         }
         var after = Snapshot();
         foreach (var (key, value) in after)
-            if (before.TryGetValue(key, out var old) && old != value) Console.WriteLine("  " + key.Item2 + value);
+            if (before.TryGetValue(key, out var old) ? old != value : key.Item1 is GameObject) Console.WriteLine("  " + key.Item2 + value);
+        foreach (var key in before.Keys)
+            if (key.Item1 is GameObject && !after.ContainsKey(key)) Console.WriteLine("  " + key.Item2 + " removed");
     }
 
     /// <summary>What the screen shows: each object's visibility, texts, images and switches.</summary>

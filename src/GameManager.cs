@@ -345,6 +345,8 @@ public class GameManager : MonoBehaviour
                 GoToStore.SetActive(true);
             }
         }
+
+        ShowUpdateCarPanel();
     }
 
     public void LevelCompleted()

@@ -254,7 +254,9 @@ namespace UnityEngine
             Time.deltaTime = seconds * Time.timeScale;
             Time.time += Time.deltaTime;
             Time.realtimeSinceStartup += seconds;
-            foreach (var b in Live()) if (b.live && !b.started) { b.started = true; Call(b, "Start"); }
+            // Scripts switched on by a Start start in the same frame.
+            for (var waiting = Live(); waiting.Any(b => !b.started); waiting = Live())
+                foreach (var b in waiting) if (b.live && !b.started) { b.started = true; Call(b, "Start"); }
             foreach (var b in Live()) if (b.live && b.started) Call(b, "Update");
             foreach (var b in Live())
             {
