@@ -291,7 +291,6 @@ namespace UnityEngine
             Loads++;
             pendingScene = null;
             foreach (var g in Loaded.Where(g => !g.keep)) Destroy(g);
-            all.RemoveAll(g => g.destroyed);
             loading = true;
             try { build(); } finally { loading = false; }
             foreach (var g in Loaded.Where(g => g.transform.parent == null)) Refresh(g);
@@ -355,6 +354,7 @@ namespace UnityEngine
             foreach (var b in go.components.OfType<MonoBehaviour>().Where(b => b.awoken).ToArray()) Call(b, "OnDestroy");
             go.destroyed = true;
             go.transform.parent = null;
+            all.Remove(go);
         }
     }
 }

@@ -76,6 +76,8 @@ public class MenuTests
         Assert.True(On("InternetErrorText"));
         Type(null, "wait 0.6");
         Assert.False(On("InternetErrorText"));
+        Type(null, "tap NoAds", "wait 1.5");
+        Assert.True(On("InternetErrorText"));
     }
 
     [Fact]
