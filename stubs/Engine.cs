@@ -219,7 +219,7 @@ namespace UnityEngine
         public static int Loads { get; private set; }
 
         /// <summary>Host: the objects of the loaded scene, hidden ones too.</summary>
-        public static IEnumerable<GameObject> Loaded => all.Where(g => !g.destroyed).ToArray();
+        public static IEnumerable<GameObject> Loaded => all.ToArray();
 
         /// <summary>Host: the builder that makes a scene's objects, as a scene file would.</summary>
         public static void RegisterScene(string name, int index, Action build) => scenes[name] = (index, build);
@@ -231,8 +231,7 @@ namespace UnityEngine
         public static void Reset()
         {
             // Scripts that are switched off may start tweens, and with them a new ticker object.
-            while (Loaded.Any()) foreach (var g in Loaded) Destroy(g);
-            all.Clear();
+            while (all.Any()) foreach (var g in Loaded) Destroy(g);
             pendingScene = null;
             Time.timeScale = 1;
             Time.time = Time.realtimeSinceStartup = 0;
@@ -267,7 +266,7 @@ namespace UnityEngine
                     if (Step(ref entry)) b.routines[i] = entry; else b.routines.RemoveAt(i--);
                 }
             }
-            foreach (var b in all.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray())
+            foreach (var b in Loaded.SelectMany(g => g.components).OfType<MonoBehaviour>().ToArray())
             {
                 foreach (var inv in b.invokes.ToArray())
                 {
@@ -281,7 +280,7 @@ namespace UnityEngine
             if (pendingScene != null) LoadNow();
         }
 
-        static MonoBehaviour[] Live() => all.Where(g => !g.destroyed).SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.live).ToArray();
+        static MonoBehaviour[] Live() => Loaded.SelectMany(g => g.components).OfType<MonoBehaviour>().Where(b => b.live).ToArray();
 
         static void LoadNow()
         {
