@@ -42,7 +42,7 @@ public static class Game
         string arg = words.Length > 1 ? words[1] : "";
         int frames = 1;
         var before = Snapshot();
-        if ("event finish speed".Contains(words[0]) && RaceManager.instance == null)
+        if (new[] { "event", "finish", "speed" }.Contains(words[0]) && RaceManager.instance == null)
         {
             Console.WriteLine("no race is running");
             return;

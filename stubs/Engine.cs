@@ -335,7 +335,7 @@ namespace UnityEngine
             {
                 var mb = b as MonoBehaviour;
                 if (active && mb != null && !mb.awoken) { mb.awoken = true; Call(mb, "Awake"); }
-                bool want = active && b.enabled && !go.destroyed;
+                bool want = active && b.enabled;
                 if (want == b.live) continue;
                 b.live = want;
                 if (mb == null) continue;
