@@ -131,10 +131,8 @@ public class BikeSelectionMenu : MonoBehaviour
             }
             BuyButton.SetActive(true);
         }
-        for (int i = 0; i < prices.Length; i++)
-        {
-            prices[i].SetActive(true);
-        }
+        // Only the selected bike's own price tag and buttons show, as selectBike sets them.
+        selectBike(BikeID);
     }
 
     public void btnNoAdsPanelHide()
@@ -151,10 +149,7 @@ public class BikeSelectionMenu : MonoBehaviour
         NoCashPanel.SetActive(false);
         ConfirmationBuyPanel.SetActive(false);
         AllBikes.SetActive(true);
-        for (int i = 0; i < prices.Length; i++)
-        {
-            prices[i].SetActive(true);
-        }
+        selectBike(BikeID);
         BuyButton.SetActive(true);
 
         if (BuyButton.active)

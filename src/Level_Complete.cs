@@ -48,8 +48,13 @@ public class Level_Complete : MonoBehaviour {
 	}
 
 	void OnDisable(){
-		// Near-instant tweens put restart back at Y2 and every piece at zero scale, so the next
-		// OnEnable animates in from hidden.
+		// The show chain is stopped, then near-instant tweens put restart back at Y2 and every
+		// piece at zero scale, so the next OnEnable animates in from hidden.
+		Complete.DOKill ();
+		LBonus.DOKill ();
+		TBonus.DOKill ();
+		total.DOKill ();
+		restart.DOKill ();
 		restart.DOAnchorPosY (Y2,0.001f);
 
 		Complete.DOScale (new Vector3(0,0,0),0.001f).OnComplete (delegate {

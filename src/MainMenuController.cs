@@ -85,6 +85,7 @@ public class MainMenuController : MonoBehaviour
         else if (PlayerPrefs.GetString("SoundMute") == "Mute")
         {
             SoundButton.GetComponent<Image>().color = Color.grey;
+            aud.enabled = false;
         }
 
         // Control 0 means on-screen buttons and 1 means tilt. A missing key reads as 0, so buttons

@@ -51,6 +51,13 @@ namespace DG.Tweening
             return tween;
         }
 
+        /// <summary>Stops the target's tweens where they are; their OnComplete is not called.</summary>
+        internal static void Kill(Component target)
+        {
+            foreach (var tween in instance?.tweens ?? new List<Tween>())
+                if (tween.target == target) tween.target = null;
+        }
+
         void Update()
         {
             foreach (var tween in tweens.ToArray())
@@ -88,6 +95,8 @@ namespace DG.Tweening
         /// <summary>Types the string over the duration.</summary>
         public static Tween DOText(this Text t, string to, float duration) =>
             DOTweenComponent.Add(t, duration, k => t.text = to.Substring(0, (int)(to.Length * k)));
+
+        public static void DOKill(this Component t) => DOTweenComponent.Kill(t);
 
         public static Tween SetEase(this Tween t, Ease ease) => t;
         public static Tween OnComplete(this Tween t, TweenCallback action) { t.onComplete = action; return t; }

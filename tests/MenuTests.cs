@@ -15,6 +15,7 @@ public class MenuTests
     {
         Menu("SoundMute=Mute MusicMute=Mute Control=1 TotalCash=250 CurrentLevel=5 RestartCounter=-2");
         Assert.Equal((Color.grey, Color.grey), (Colour("SoundButton"), Colour("MusicButton")));
+        Assert.False(Game.Find<AudioSource>("MainMenu").enabled);
         Assert.True(Outlined("TiltControlbtn"));
         Assert.Equal("250", Game.Find<Text>("TotalCashText").text);
         Assert.True(GameObject.FindGameObjectWithTag("MusicManager").GetComponent<AudioSource>().mute);
@@ -178,6 +179,7 @@ public class MenuTests
         Assert.Equal((200, false), (DataCentre.TotalCash, DataCentre.Bike3Buy));
         Type(null, "tap btnNoCashPanelHide");
         Assert.True(On("AllBikes") && On("BuyButton") && !On("NoCashPanel"));
+        Assert.True(On("Price2") && !On("Price1") && !On("Price3"));
     }
 
     [Fact]
@@ -188,6 +190,7 @@ public class MenuTests
         Type(null, "tap btnWatchVideoAd");
         Assert.Equal("100", Game.Find<Text>("BikeCashText").text);
         Assert.True(!On("MoreCashPanel") && On("AllBikes"));
+        Assert.True(!On("Price1") && !On("BuyButton"));
         Type(null, "offline", "tap btnMoreCashPanelShow", "tap btnWatchVideoAd");
         Assert.True(On("NoAdsPanel"));
         Assert.Equal("100", Game.Find<Text>("BikeCashText").text);
