@@ -14,7 +14,7 @@ public class Pedal : MonoBehaviour
 		if (motor.currentSpeed > 0f)
 		{
 			// Degrees this frame: speed 100 over 0.02 s gives -(2 + 5) = -7.
-			base.transform.Rotate(0f, 0f, 0f - (Time.deltaTime * motor.currentSpeed + 5f));
+			transform.Rotate(0f, 0f, -(Time.deltaTime * motor.currentSpeed + 5f));
 		}
 	}
 }

@@ -18,11 +18,11 @@ public class RaceComplete : MonoBehaviour
 		// After level 10, hide game and show home and restart1 in place of home1 and restart.
 		if (DataCentre.CurrentLevel == 10)
 		{
-			game.SetActive(value: false);
-			home.SetActive(value: true);
-			home1.SetActive(value: false);
-			restart.SetActive(value: false);
-			restart1.SetActive(value: true);
+			game.SetActive(false);
+			home.SetActive(true);
+			home1.SetActive(false);
+			restart.SetActive(false);
+			restart1.SetActive(true);
 		}
 	}
 
