@@ -251,10 +251,8 @@ public class BikeSelectionMenu : MonoBehaviour
     {
         LoadingPanel.SetActive(true);
 
-        AsyncOperation AO;
         // LoadingPanel stays up until the loaded scene replaces this one.
-        AO = Application.LoadLevelAsync("GamePlay");
-        yield return AO;
+        yield return Application.LoadLevelAsync("GamePlay");
     }
 
 

@@ -138,13 +138,11 @@ public class GameManager : MonoBehaviour
     /// </summary>
     IEnumerator ShowText()
     {
-        char[] W = Instruction.ToCharArray();
-
-        foreach (char s in W)
+        foreach (char letter in Instruction)
         {
             if (FinishText)
             {
-                NotificationText.text += s;
+                NotificationText.text += letter;
                 yield return new WaitForSecondsRealtime(0.05f);
             }
         }
@@ -239,9 +237,7 @@ public class GameManager : MonoBehaviour
         Time.timeScale = 1;
         LoadingPanel.SetActive(true);
 
-        AsyncOperation AO;
-        AO = Application.LoadLevelAsync(levelname);
-        yield return AO;
+        yield return Application.LoadLevelAsync(levelname);
     }
 
     void Result(bool result)

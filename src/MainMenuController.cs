@@ -318,8 +318,7 @@ public class MainMenuController : MonoBehaviour
 	{
 		// The loading panel appears before the async load of GamePlay begins.
 		LoadingPanel.SetActive(true);
-		AsyncOperation AO=Application.LoadLevelAsync("GamePlay");
-		yield return AO;
+		yield return Application.LoadLevelAsync("GamePlay");
 	}
 
     public void btnButtons()
