@@ -21,10 +21,10 @@ public class Effect : MonoBehaviour
 
     public GameObject pantherEffectpos;
 
-    GameObject temp;
+    GameObject tempThrowEffect;
 
 
-    GameObject TempAnther;
+    GameObject tempPanther;
 
 
     GameObject tempEffect;
@@ -87,7 +87,7 @@ public class Effect : MonoBehaviour
     public void ThroweffectStart()
     {
         // Uses the hand's position but the head's rotation.
-        temp = Instantiate(throweffect, hand.transform.position, head.transform.rotation);
+        tempThrowEffect = Instantiate(throweffect, hand.transform.position, head.transform.rotation);
     }
 
     void PantherImage()
@@ -97,7 +97,7 @@ public class Effect : MonoBehaviour
 
     void ThroweffectEnd()
     {
-        Destroy(temp);
+        Destroy(tempThrowEffect);
     }
 
     public void callPanther()
@@ -107,7 +107,7 @@ public class Effect : MonoBehaviour
 
     public void BlackPanther()
     {
-        TempAnther = Instantiate(panther, pantherPosition.transform.position, Quaternion.identity);
+        tempPanther = Instantiate(panther, pantherPosition.transform.position, Quaternion.identity);
     }
 
     /// <summary>

@@ -52,7 +52,7 @@ public class GameManager : MonoBehaviour
     public bool _ShowNotificationOnStart;
     string DisplayText;
     int LevelCompleteCash;
-    int a = 0;
+    int controlMode = 0;
 
     bool flagUpdateCar = false;
     public GameObject UpdateCarPopUp;
@@ -117,18 +117,18 @@ public class GameManager : MonoBehaviour
 
     public void controls()
     {
-        // a cycles 0, 1, 2 and then back to 0.
-        if (a == 0)
+        // controlMode cycles 0, 1, 2 and then back to 0.
+        if (controlMode == 0)
         {
-            a = a + 1;
+            controlMode = controlMode + 1;
         }
-        else if (a == 1)
+        else if (controlMode == 1)
         {
-            a = a + 1;
+            controlMode = controlMode + 1;
         }
-        else if (a == 2)
+        else if (controlMode == 2)
         {
-            a = 0;
+            controlMode = 0;
         }
     }
 
@@ -384,12 +384,12 @@ public class GameManager : MonoBehaviour
         // MusicManager are skipped, and nothing here unmutes.
         if (PlayerPrefs.GetString("SoundMute") == "Mute")
         {
-            AudioSource[] aud = FindObjectsOfType<AudioSource>();
-            foreach (AudioSource x in aud)
+            AudioSource[] sources = FindObjectsOfType<AudioSource>();
+            foreach (AudioSource source in sources)
             {
-                if (x.gameObject.tag != "MusicManager")
+                if (source.gameObject.tag != "MusicManager")
                 {
-                    x.mute = true;
+                    source.mute = true;
                 }
             }
         }

@@ -54,9 +54,9 @@ public class check : MonoBehaviour
      /// After half a second OpponentControl is enabled on the player's parent, so it is driven
      /// without PlayerControl.
      /// </summary>
-     IEnumerator delay(GameObject game)
+     IEnumerator delay(GameObject player)
     {
         yield return new WaitForSeconds(0.5f);
-        game.GetComponentInParent<RGSK.OpponentControl>().enabled = true;
+        player.GetComponentInParent<RGSK.OpponentControl>().enabled = true;
     }
 }
